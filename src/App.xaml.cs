@@ -29,8 +29,6 @@ namespace TaskZallevan.Updater
                 }
                 if (!string.IsNullOrEmpty(versionString))
                 {
-                    // An empty version argument leaves version null, and the comparison in
-                    // CheckForUpdates then throws on the worker thread.
                     version = new Version(versionString);
                 }
                 if (!string.IsNullOrEmpty(displayName))
@@ -95,7 +93,7 @@ namespace TaskZallevan.Updater
                     if (v != null)
                     {
                         DownloadPrompter dPrompter = null;
-                        if (version.CompareTo(v) >= 0)
+                        if (version != null && version.CompareTo(v) >= 0)
                         {
                             string msg = "No updates are available at this time.";
                             base.Dispatcher.BeginInvoke(new Action(() =>

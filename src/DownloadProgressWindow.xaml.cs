@@ -23,7 +23,7 @@ using WindowInteropHelperExtensionMethods = TaskZallevan.MethodBase.WindowExtens
 
 #endregion
 
-namespace TaskZallevan.Updater
+namespace TaskZallevan.Updater.Progress
 {
 	/// <summary>
 	/// Interaction logic for DownloadProgressWindow.xaml

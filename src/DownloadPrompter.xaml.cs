@@ -6,7 +6,7 @@ using System.Windows.Interop;
 using System.Windows.Forms;
 
 
-namespace TaskZallevan.Updater
+namespace TaskZallevan.Updater.Prompt
 {
     /// <summary>
     /// Interaction logic for DownloadPrompter.xaml
