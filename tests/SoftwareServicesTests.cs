@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using TaskZallevan.Updater.SofwareServices;
 using Xunit;
 
 namespace TaskZallevan.Updater.Tests
