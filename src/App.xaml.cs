@@ -122,10 +122,10 @@ namespace TaskZallevan.Updater
                                     ammirros = Prompt.DownloadPrompter.AvailableMirrors.SecondaryMirror;
                                 }
                             }
-                            // When neither link is set, the thread ends without showing any
-                            // window.
+                            // When neither link is set, no window is shown and the updater exits.
                             if (theURI == null && primaryLinkURI == null)
                             {
+                                Environment.Exit(0);
                                 return;
                             }
                             string msg = string.Format("Version {0} is available.\r\nWould you like to download it now?", v.ToString());
@@ -158,15 +158,27 @@ namespace TaskZallevan.Updater
         public static object[] GetRemoteVersion()
         {
             bool isHostReachable = false;
-            // A failed reachability check returns null, and the caller reports that as a service
-            // problem.
+            // A failed reachability check or service call returns null, and the caller reports that
+            // as a service problem.
             if (DownloadManager.CanReachHost("vendor.example", out isHostReachable))
             {
                 using (SofwareServices.SoftwareServices service = new SofwareServices.SoftwareServices())
                 {
                     service.UseDefaultCredentials = false;
                     service.Credentials = new System.Net.NetworkCredential("InternetGuest", "YOUR_PASSWORD");
-                    string[] call = service.GetVersionInfo(RemoteAppName);
+                    string[] call;
+                    try
+                    {
+                        call = service.GetVersionInfo(RemoteAppName);
+                    }
+                    catch (System.Net.WebException)
+                    {
+                        return null;
+                    }
+                    catch (System.Web.Services.Protocols.SoapException)
+                    {
+                        return null;
+                    }
                     // The result always has the same length as the service reply, but indexes 0
                     // through 3 are read, so a reply shorter than four entries throws here.
                     object[] data = new object[call.Length];

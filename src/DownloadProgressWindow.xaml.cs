@@ -201,6 +201,14 @@ namespace TaskZallevan.Updater.Progress
 									".:: Task Zallevan ::."
 								);
 							}
+							else
+							{
+								MessageBox.Show("The download failed: " + wEx.Message, ".:: Task Zallevan ::.");
+							}
+						}
+						else
+						{
+							MessageBox.Show("The download failed: " + wEx.Message, ".:: Task Zallevan ::.");
 						}
 					}
 				}
@@ -233,7 +241,9 @@ namespace TaskZallevan.Updater.Progress
 			var bitmap = this.GetBitmap(imgSource);
 			if(bitmap != null)
 			{
-				this.ITaskbarList.SetOverlayIcon(this.Handle, bitmap.GetHicon(), "T7 Updater Icon");
+				var hIcon = bitmap.GetHicon();
+				this.ITaskbarList.SetOverlayIcon(this.Handle, hIcon, "T7 Updater Icon");
+				User32.DestroyIcon(hIcon);
 				bitmap.Dispose();
 			}
 

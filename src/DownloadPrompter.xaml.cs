@@ -23,7 +23,7 @@ namespace TaskZallevan.Updater.Prompt
        
         #region BEGIN API
         public enum AvailableMirrors
-        { None = -1, PrimaryMirror = 0, SecondaryMirror = 1 };
+        { None = -1, PrimaryMirror = 1, SecondaryMirror = 2 };
         AvailableMirrors ChosenMirror = AvailableMirrors.None;
 
         System.ComponentModel.DependencyPropertyDescriptor dpdMirrorSelected = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(
@@ -47,6 +47,12 @@ namespace TaskZallevan.Updater.Prompt
             // so a preselected mirror also enables OK through MirrorSelection_Changed.
             dpdMirrorSelected.AddValueChanged(rdoEuropeMirror, MirrorSelection_Changed);
             dpdMirrorSelected.AddValueChanged(rdoUSAMirror, MirrorSelection_Changed);
+            // The descriptor holds its handlers for good, so they are removed when the window closes.
+            this.Closed += (xx, yy) =>
+            {
+                dpdMirrorSelected.RemoveValueChanged(rdoEuropeMirror, MirrorSelection_Changed);
+                dpdMirrorSelected.RemoveValueChanged(rdoUSAMirror, MirrorSelection_Changed);
+            };
             lblStatus.Text = status;
             // A null screen falls back to the primary screen for centering and for the download.
             screen = pScreen != null ? pScreen : Screen.PrimaryScreen;
@@ -68,6 +74,8 @@ namespace TaskZallevan.Updater.Prompt
                 //should a mirror be disabled?
                 if ((mirrors & AvailableMirrors.SecondaryMirror) != AvailableMirrors.SecondaryMirror)
                     rdoEuropeMirror.IsEnabled = false;
+                if ((mirrors & AvailableMirrors.PrimaryMirror) != AvailableMirrors.PrimaryMirror)
+                    rdoUSAMirror.IsEnabled = false;
 
 
                 // This must come before the preselection, because checking a radio button here
@@ -129,7 +137,7 @@ namespace TaskZallevan.Updater.Prompt
            
         }
         private static string[] NSACArray = new string[] { "US", "CA", "MX", "BS", "GT", "BZ", 
-            "BM", "NG", "CR", "HN", "PA",  "PR",  "DO",  "CU",  "JM",  "GL",  "VE",  "GY",  
+            "BM", "NI", "CR", "HN", "PA",  "PR",  "DO",  "CU",  "JM",  "GL",  "VE",  "GY",  
             "SR",  "GF",  "EC",  "PE",  "BR",  "BO",  "PY",  "CL",  "AR", "UY", "FK"};
 
         /// <summary>

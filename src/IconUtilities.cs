@@ -21,7 +21,10 @@ namespace TaskZallevan.Updater
 				var icon = DrawingObject as Drawing.Icon;
 				if(icon != null)
 				{
-					resultHBitmap = icon.ToBitmap().GetHbitmap();
+					using(var iconBitmap = icon.ToBitmap())
+					{
+						resultHBitmap = iconBitmap.GetHbitmap();
+					}
 				}
 			}
 			else if(DrawingObject.GetType().Equals(typeof(Drawing.Bitmap)))
@@ -56,6 +59,7 @@ namespace TaskZallevan.Updater
 		{
 			var bitmap = icon.ToBitmap();
 			var hBitmap = bitmap.GetHbitmap();
+			bitmap.Dispose();
 
 			var result = Imaging.CreateBitmapSourceFromHBitmap
 			(

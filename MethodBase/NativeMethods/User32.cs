@@ -1,3 +1,6 @@
+using System;
+using System.Runtime.InteropServices;
+
 namespace TaskZallevan.MethodBase.NativeMethods
 {
 	public static class User32
@@ -10,5 +13,11 @@ namespace TaskZallevan.MethodBase.NativeMethods
 			TBPF_NOPROGRESS = 0,
 			TBPF_NORMAL = 2
 		}
+
+		/// <summary>
+		/// Destroys an icon handle, such as one from Bitmap.GetHicon.
+		/// </summary>
+		[DllImport("user32.dll", SetLastError = true)]
+		public static extern Boolean DestroyIcon(IntPtr hIcon);
 	}
 }
