@@ -78,17 +78,17 @@ namespace TaskZallevan.Updater
                     Version v = new Version(obj[0].ToString());
                     // obj[1] is the primary mirror link and obj[2] the secondary one; both are
                     // read before the length check proves they exist.
-                    string webstuff = obj[1].ToString();
-                    Uri theURI = null;
-                    if (!string.IsNullOrEmpty(webstuff))
-                    {
-                        theURI = new Uri(webstuff);
-                    }
+                    string link = obj[1].ToString();
                     Uri primaryLinkURI = null;
-                    webstuff = obj[2].ToString();
-                    if (!string.IsNullOrEmpty(webstuff))
+                    if (!string.IsNullOrEmpty(link))
                     {
-                        primaryLinkURI = new Uri(obj[2].ToString());
+                        primaryLinkURI = new Uri(link);
+                    }
+                    Uri secondaryLinkURI = null;
+                    link = obj[2].ToString();
+                    if (!string.IsNullOrEmpty(link))
+                    {
+                        secondaryLinkURI = new Uri(obj[2].ToString());
                     }
                     if (v != null)
                     {
@@ -104,26 +104,26 @@ namespace TaskZallevan.Updater
                         }
                         else
                         {
-                            Prompt.DownloadPrompter.AvailableMirrors ammirros = Prompt.DownloadPrompter.AvailableMirrors.None;
-                            if (theURI != null && !string.IsNullOrEmpty(theURI.AbsolutePath))
-                            {
-                                ammirros = Prompt.DownloadPrompter.AvailableMirrors.PrimaryMirror;
-                            }
+                            Prompt.DownloadPrompter.AvailableMirrors availableMirrors = Prompt.DownloadPrompter.AvailableMirrors.None;
                             if (primaryLinkURI != null && !string.IsNullOrEmpty(primaryLinkURI.AbsolutePath))
+                            {
+                                availableMirrors = Prompt.DownloadPrompter.AvailableMirrors.PrimaryMirror;
+                            }
+                            if (secondaryLinkURI != null && !string.IsNullOrEmpty(secondaryLinkURI.AbsolutePath))
                             {
                                 // The flags are combined so that the prompt can offer both mirrors
                                 // when both links are present.
-                                if (!ammirros.Equals(Prompt.DownloadPrompter.AvailableMirrors.None))
+                                if (!availableMirrors.Equals(Prompt.DownloadPrompter.AvailableMirrors.None))
                                 {
-                                    ammirros = ammirros | Prompt.DownloadPrompter.AvailableMirrors.SecondaryMirror;
+                                    availableMirrors = availableMirrors | Prompt.DownloadPrompter.AvailableMirrors.SecondaryMirror;
                                 }
                                 else
                                 {
-                                    ammirros = Prompt.DownloadPrompter.AvailableMirrors.SecondaryMirror;
+                                    availableMirrors = Prompt.DownloadPrompter.AvailableMirrors.SecondaryMirror;
                                 }
                             }
                             // When neither link is set, no window is shown and the updater exits.
-                            if (theURI == null && primaryLinkURI == null)
+                            if (primaryLinkURI == null && secondaryLinkURI == null)
                             {
                                 Environment.Exit(0);
                                 return;
@@ -131,7 +131,7 @@ namespace TaskZallevan.Updater
                             string msg = string.Format("Version {0} is available.\r\nWould you like to download it now?", v.ToString());
                             base.Dispatcher.BeginInvoke(new Action(() =>
                             {
-                                dPrompter = new DownloadPrompter(msg, ammirros, obj, targetScreen, false);
+                                dPrompter = new DownloadPrompter(msg, availableMirrors, obj, targetScreen, false);
                                 dPrompter.Show();
                             }));
                         }
