@@ -14,8 +14,8 @@ namespace TaskZallevan.Updater.Prompt
     public partial class DownloadPrompter : Window, System.Windows.Interop.IWin32Window
     {
         Version rVer;
-        Uri url1;
-        Uri url2;
+        Uri primaryUrl;
+        Uri secondaryUrl;
         string Country_Code;
         bool _noMirrors;
         bool _selectionMade;
@@ -42,13 +42,13 @@ namespace TaskZallevan.Updater.Prompt
             WindowStartupLocation = System.Windows.WindowStartupLocation.Manual;
             // Centering waits for Loaded because ActualWidth and ActualHeight are only known after
             // layout.
-            this.Loaded += (xx, yy) => { CenterWindow(); };
+            this.Loaded += (sender, e) => { CenterWindow(); };
             // The descriptor reports every IsChecked change, including the ones set in code below,
             // so a preselected mirror also enables OK through MirrorSelection_Changed.
             dpdMirrorSelected.AddValueChanged(rdoEuropeMirror, MirrorSelection_Changed);
             dpdMirrorSelected.AddValueChanged(rdoUSAMirror, MirrorSelection_Changed);
             // The descriptor holds its handlers for good, so they are removed when the window closes.
-            this.Closed += (xx, yy) =>
+            this.Closed += (sender, e) =>
             {
                 dpdMirrorSelected.RemoveValueChanged(rdoEuropeMirror, MirrorSelection_Changed);
                 dpdMirrorSelected.RemoveValueChanged(rdoUSAMirror, MirrorSelection_Changed);
@@ -64,10 +64,10 @@ namespace TaskZallevan.Updater.Prompt
                 rVer = new Version(values[0].ToString());
                 String s = values[1].ToString();
                 if (!string.IsNullOrEmpty(s))
-                    url1 = new Uri(s);
+                    primaryUrl = new Uri(s);
                 s = values[2].ToString();
                 if (!string.IsNullOrEmpty(s))
-                    url2 = new Uri(s);
+                    secondaryUrl = new Uri(s);
                 if (!string.IsNullOrEmpty(values[3].ToString()))
                     Country_Code = values[3].ToString();
 
@@ -136,7 +136,7 @@ namespace TaskZallevan.Updater.Prompt
             }
            
         }
-        private static string[] NSACArray = new string[] { "US", "CA", "MX", "BS", "GT", "BZ", 
+        private static string[] NorthSouthAmericanCountryCodes = new string[] { "US", "CA", "MX", "BS", "GT", "BZ", 
             "BM", "NI", "CR", "HN", "PA",  "PR",  "DO",  "CU",  "JM",  "GL",  "VE",  "GY",  
             "SR",  "GF",  "EC",  "PE",  "BR",  "BO",  "PY",  "CL",  "AR", "UY", "FK"};
 
@@ -146,7 +146,7 @@ namespace TaskZallevan.Updater.Prompt
         bool IsNorthSouthAmericanCountry(String code)
         {
             if (!string.IsNullOrEmpty(code))
-                if (code.Length.Equals(2) && NSACArray.Contains(code)) return true;
+                if (code.Length.Equals(2) && NorthSouthAmericanCountryCodes.Contains(code)) return true;
             return false;
         }
 
@@ -212,7 +212,7 @@ namespace TaskZallevan.Updater.Prompt
                         Hide();
                         // True selects the primary mirror. This window is passed along as the
                         // owner, through Handle.
-                        DownloadManager.GetUpdate(url1, url2, ChosenMirror.Equals(AvailableMirrors.PrimaryMirror), screen, this);
+                        DownloadManager.GetUpdate(primaryUrl, secondaryUrl, ChosenMirror.Equals(AvailableMirrors.PrimaryMirror), screen, this);
                         Close();
                     }
                 }
