@@ -20,9 +20,9 @@ namespace TaskZallevan.Updater
             // is accepted; any other count exits with code 0 before a window is shown.
             if (e.Args.Length.Equals(3))
             {
-                string appName = e.Args[0].ToString();
-                string versionString = e.Args[1].ToString();
-                string displayName = e.Args[2].ToString();
+                string appName = e.Args[0];
+                string versionString = e.Args[1];
+                string displayName = e.Args[2];
                 if (!string.IsNullOrEmpty(appName))
                 {
                     RemoteAppName = appName;
